@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Rescales x scale and x position from the 800x480 design aspect to the current screen.
+/// </summary>
+public class MultiResGameObject : MonoBehaviour {
+
+	public bool MultiresPosition = true;
+	public bool MultiresScale = true;
+	// Use this for initialization
+	void Start () 
+	{
+		  float orginalRenderWidth = Screen.width;
+		  float orginalRenderHeight = Screen.height;
+		
+		  float newWidth=0;
+		  float newHeight=0;
+		
+		  float xscale = transform.localScale.x;
+		  float yscale = transform.localScale.y;
+		  // Factor is (480/800)·(W/H); on 1280x720 that is 0.6 × 1.778 ≈ 1.07. newHeight is
+		  // computed but never applied.
+		  newWidth = ((xscale*480)/800)*orginalRenderWidth / orginalRenderHeight;
+		  newHeight = (yscale*800)/480 * orginalRenderWidth / orginalRenderHeight;
+		
+		  if(MultiresScale)
+		    transform.localScale = new Vector3( newWidth, transform.localScale.y, transform.localScale.z);
+		  if(MultiresPosition)
+			{
+			  float newPos = transform.localPosition.x * 480 / 800 * orginalRenderWidth / orginalRenderHeight;
+			  transform.localPosition = new Vector3(newPos, transform.localPosition.y , transform.localPosition.z );
+			}
+	}
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// Stretches a sprite's x scale and x position to fit the screen aspect, using 800x480 as the
+/// design size.
+/// </summary>
+public class MultiresolutionObject : MonoBehaviour {
+
+	public float x,y;
+	SpriteRenderer render;
+
+	void Start () {
+
+		Screen.orientation = ScreenOrientation.LandscapeLeft;
+
+		render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer>().renderer;
+		
+		Vector3 temp = Camera.main.WorldToScreenPoint(render.transform.localScale);
+		
+		float orginalRenderWidth = Screen.width;
+		float orginalRenderHeight = Screen.height;
+		
+		float newWidth=0,newWidth1=0,newHeight=0,newHeight1=0;
+		
+		float xscale = transform.localScale.x;
+		float yscale = transform.localScale.y;
+		 newWidth = ((xscale*480)/800)*orginalRenderHeight / orginalRenderWidth;
+		 newWidth1 = ((xscale*480)/800)*orginalRenderWidth / orginalRenderHeight;
+		 newHeight = ((xscale*800)/480) * orginalRenderHeight / orginalRenderWidth;
+		 newHeight1 = ((xscale*800)/480) * orginalRenderWidth / orginalRenderHeight;
+		
+		 float scalenewWidth = ((yscale*480)/800)*orginalRenderHeight / orginalRenderWidth;
+		 float scalenewWidth1 = ((yscale*480)/800)*orginalRenderWidth / orginalRenderHeight;
+		 float scalenewHeight = ((yscale*800)/480) * orginalRenderHeight / orginalRenderWidth;
+		 float scalenewHeight1 = ((yscale*800)/480) * orginalRenderWidth / orginalRenderHeight;
+		
+		// Only the W/H variant of x is applied; the other width, height and y-based values are
+		// left unused, so y scale stays as set.
+		transform.localScale = new Vector3( newWidth1, transform.localScale.y, transform.localScale.z);
+		
+		// x position takes the same factor; on 1920x1080 x = 5 becomes 5 × 0.6 × 1.778 ≈ 5.33.
+		float newpos = transform.localPosition.x * 480 / 800 * orginalRenderWidth / orginalRenderHeight;
+		transform.localPosition = new Vector3(newpos, transform.localPosition.y , transform.localPosition.z );
+	}
+	
+	/// <summary>
+	/// Applies only the position part of the rescale to another object; calling it twice scales it
+	/// twice.
+	/// </summary>
+	public static void MultiScaleX(GameObject obj)
+	{
+		float newpos = obj.transform.localPosition.x * 480 / 800 * Screen.width / Screen.height;
+		obj.transform.localPosition = new Vector3(newpos, obj.transform.localPosition.y , obj.transform.localPosition.z );
+		
+	}
+	
+}

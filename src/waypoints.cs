@@ -1,0 +1,73 @@
+using UnityEngine;
+
+public class waypoints : MonoBehaviour {
+	
+	public int waypoint;
+	public float speed = 2;
+	public Transform[] target;
+	public bool smooth = true;
+	public Quaternion rotation;
+
+	public Transform temp;
+	RaycastHit hit;
+	public Vector3 fwd;
+
+	// Use this for initialization
+	void Start () {
+	}
+
+	public void setsmooth ()
+	{
+		// Advanced externally; wraps to 0 at 4, so target needs at least four entries.
+		waypoint++;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+		// Reset each frame; any blocking hit this frame stops movement just for this frame.
+		if (smooth == false) {
+			smooth = true;
+				}
+
+		if(waypoint == 4){
+			waypoint = 0;
+		}
+
+		// Tagged so other cars' rays treat this car as an obstacle.
+		transform.tag = "traffic";
+
+		fwd = transform.TransformDirection(Vector3.forward);
+		temp = target[waypoint];
+
+		// Three parallel 3-unit rays at x offsets 0.3, 0, -0.3; later rays are cast only when
+		// earlier ones hit nothing.
+		if(Physics.Raycast(transform.position + new Vector3(0.3f,0,0),fwd,out hit,3)){
+			if(hit.collider.tag == "Collider" || hit.collider.tag == "traffic"){
+				Debug.DrawLine(transform.position + new Vector3(0.3f,0,0),hit.point,Color.red);
+				smooth = false;
+			}
+		}
+		else if(Physics.Raycast(transform.position + new Vector3(0,0,0),fwd,out hit,3)){
+			if(hit.collider.tag == "Collider" || hit.collider.tag == "traffic"){
+				Debug.DrawLine(transform.position + new Vector3(0,0,0),hit.point,Color.red);
+				smooth = false;
+			}
+		}
+		else if(Physics.Raycast(transform.position + new Vector3(-0.3f,0,0),fwd,out hit,3)){
+			if(hit.collider.tag == "Collider" || hit.collider.tag == "traffic"){
+				Debug.DrawLine(transform.position + new Vector3(-0.3f,0,0),hit.point,Color.red);
+				smooth = false;
+			}
+		}
+
+		if (smooth) {
+			rotation = Quaternion.LookRotation(temp.position - transform.position);
+			// Turns about twice the frame time fraction toward the waypoint, so steering eases
+			// rather than snapping.
+			transform.rotation = Quaternion.Slerp(transform.rotation,rotation,Time.deltaTime * 2);
+			transform.Translate(0, 0,speed  * Time.deltaTime); 
+				}
+
+		}
+}
