@@ -249,7 +249,7 @@ public class GamePlayScript : MonoBehaviour {
 		loading.SetActive(true);
 		Play_ButtonClickSound();
 		gameOverDialog.Hide();
-		Application.LoadLevel(Application.loadedLevel+1);
+		loadCarUnlockDialog();
 	}
 	
 	private void Button_Restart_OnClick() {
