@@ -1,6 +1,6 @@
 // Stand-in for the iTween tweening library: a small working replacement, written from the game's
 // calls. A tween is a component on its target that runs over "time" seconds (1 when not given)
-// after "delay", moves linearly whatever the ease type, repeats for "looptype" loop or pingPong,
+// after "delay", moves linearly whatever the ease type, goes back and forth for "looptype" pingPong,
 // and at its end sends "oncomplete" to "oncompletetarget" (the target when not given).
 using System;
 using System.Collections;
@@ -8,8 +8,8 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInOutBack, easeInOutBounce }
-	public enum LoopType { none, loop, pingPong }
+	public enum EaseType { easeInOutBack, easeInOutBounce }
+	public enum LoopType { none, pingPong }
 
 	static readonly System.Random random = new System.Random();
 	string kind;
@@ -50,8 +50,6 @@ public class iTween : MonoBehaviour
 		{
 			Vector3 to = target.transform.position;
 			to.x = Number(args, "x", to.x);
-			to.y = Number(args, "y", to.y);
-			to.z = Number(args, "z", to.z);
 			tween.endPosition = to;
 		}
 	}
@@ -73,22 +71,14 @@ public class iTween : MonoBehaviour
 		if (kind == "shakeposition") transform.localPosition = startPosition + amount * shake;
 		if (kind == "shakerotation") transform.localRotation = startRotation * Quaternion.Euler(amount * shake);
 		if (t < 1f) return;
-		if (loopType != LoopType.none)
+		if (loopType == LoopType.pingPong)
 		{
-			if (loopType == LoopType.pingPong)
-			{
-				Vector3 position = startPosition;
-				startPosition = endPosition;
-				endPosition = position;
-				Quaternion rotation = startRotation;
-				startRotation = endRotation;
-				endRotation = rotation;
-			}
-			else
-			{
-				transform.position = startPosition;
-				transform.rotation = startRotation;
-			}
+			Vector3 position = startPosition;
+			startPosition = endPosition;
+			endPosition = position;
+			Quaternion rotation = startRotation;
+			startRotation = endRotation;
+			endRotation = rotation;
 			elapsed = delay;
 			return;
 		}

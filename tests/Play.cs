@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,9 +7,10 @@ using Xunit;
 
 /// <summary>
 /// Plays the scenes as the start builds them, through the start's own commands and the engine
-/// stand-in's frames. The engine is static, so each test starts from cleared preferences.
+/// stand-in's frames. The engine is static, so each test starts from cleared preferences, and
+/// ends with no error line from a script.
 /// </summary>
-public abstract class Play
+public abstract class Play : IDisposable
 {
 	protected Play()
 	{
@@ -18,6 +20,11 @@ public abstract class Play
 		UnityEngine.Screen.width = 800;
 		UnityEngine.Screen.height = 480;
 		Scenes.Register();
+	}
+
+	public void Dispose()
+	{
+		Assert.DoesNotContain(Engine.Lines, line => line.StartsWith("Error:"));
 	}
 
 	protected static void Load(int scene)

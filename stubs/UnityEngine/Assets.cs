@@ -18,7 +18,6 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; internal set; }
 	}
 
 	public class AudioClip : Object
@@ -61,7 +60,7 @@ namespace UnityEngine
 			{
 				byte[] png = File.ReadAllBytes(files[0]);
 				Texture2D texture = new Texture2D { name = name, width = BigEndian(png, 16), height = BigEndian(png, 20) };
-				if (systemTypeInstance == typeof(Sprite)) asset = new Sprite { name = name, texture = texture };
+				if (systemTypeInstance == typeof(Sprite)) asset = new Sprite { name = name };
 				else if (systemTypeInstance == typeof(GUISkin))
 				{
 					GUISkin skin = new GUISkin { name = name };

@@ -87,7 +87,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		internal bool started;
-		public new string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -158,7 +157,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public int childCount { get { return children.Count; } }
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 		public void Translate(Vector3 translation) { position += rotation * translation; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
