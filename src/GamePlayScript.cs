@@ -145,10 +145,9 @@ public class GamePlayScript : MonoBehaviour {
 		prefab_timer.AddComponent("Timer");
 		prefab_game_timer = new GameObject("GameTimer");
 		prefab_game_timer.AddComponent("GameTimer");
-		// Each scene range gets its own timer length. The first range shows totalTime 50 but runs
-		// a 60-second timer.
+		// Each scene range gets its own timer length.
 		if(level <= 8){
-			totalTime = 50;
+			totalTime = 60;
 			gameTimer = CreateGameTimer(60);
 		}
 		if(level > 8 && level <= 15){
@@ -446,11 +445,11 @@ public class GamePlayScript : MonoBehaviour {
 			isGameOver = true;
 			isCrashed = false;
 			
-			// Star thresholds are the table seconds times 4. For index 0: best is 15*4=60 and
-			// worst is 30*4=120, so 60 or less earns 3 stars, 61 to 90 earns 2 (the midpoint
-			// 60+(120-60)/2) and anything above earns 1.
-			int besttime = Level_BestTime[level-4] * 4;
-			int worsttime = Level_WorstTime[level-4] * 4;			
+			// Star thresholds are the table seconds. For index 0: best is 15 and worst is 30, so
+			// 15 or less earns 3 stars, 16 to 22 earns 2 (the midpoint 15+(30-15)/2) and anything
+			// above earns 1.
+			int besttime = Level_BestTime[level-4];
+			int worsttime = Level_WorstTime[level-4];			
 			// -1 marks a level with no stored time, so the first win always records gtime. After
 			// that, only a faster time replaces it.
 			if(PlayerPrefs.GetInt("time_level"+(Application.loadedLevel-4),-1) == -1){
@@ -689,8 +688,8 @@ public class GamePlayScript : MonoBehaviour {
 	public void UnlockCar_Yes_OnClick() {
 		audio.PlayOneShot(sound_coinMixer);
 		PlayerPrefs.SetInt(unlockedName, 1);
-		totalcash -= unlockedCash;
-		totalcoins -= unlockedCoins;
+		totalcash = PlayerPrefs.GetInt("cash") - unlockedCash;
+		totalcoins = PlayerPrefs.GetInt("coins") - unlockedCoins;
 		
 		// A negative balance is clamped to 0 both in the field and in the saved value.
 		PlayerPrefs.SetInt("cash",totalcash<0 ? totalcash=0 : totalcash);

@@ -18,7 +18,8 @@ public class waypoints : MonoBehaviour {
 
 	public void setsmooth ()
 	{
-		// Advanced externally; wraps to 0 at 4, so target needs at least four entries.
+		// Called by Update once the car reaches its target; wraps to 0 at 4, so target needs at
+		// least four entries.
 		waypoint++;
 	}
 	
@@ -29,6 +30,11 @@ public class waypoints : MonoBehaviour {
 		if (smooth == false) {
 			smooth = true;
 				}
+
+		// Within a unit of its target, the car goes on to the next one.
+		if(Vector3.Distance(transform.position, target[waypoint].position) < 1){
+			setsmooth();
+		}
 
 		if(waypoint == 4){
 			waypoint = 0;

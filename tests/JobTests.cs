@@ -204,6 +204,7 @@ public class JobTests : Play
 		Assert.True(Int("cash") > 0);
 		Assert.Equal(Int("cash_level0"), Int("cash"));
 		Assert.Equal(Int("time_level0") + " sec", PlayerPrefs.GetString("time"));
+		Assert.False(Shows("button: Pause"));
 		Do("press Next");
 		Assert.Equal(5, Application.loadedLevel);
 	}
@@ -253,13 +254,15 @@ public class JobTests : Play
 	public void NextOffersAnAffordableCarToUnlockAndUse()
 	{
 		PlayerPrefs.SetInt("cash", 3000);
+		PlayerPrefs.SetInt("coins", 300);
 		StartLevel(4);
 		DriveToHospital();
+		int cash = Int("cash");
 		Do("press Next");
 		Assert.Equal(4, Application.loadedLevel);
 		Do("press Button_UnlockIt", "press Yes");
 		Assert.Equal(1, Int("car2"));
-		Assert.Equal(500, Int("cash"));
+		Assert.Equal(new[] { cash - 2500, 300 }, new[] { Int("cash"), Int("coins") });
 		Do("press Button_UseIt");
 		Assert.Equal("bus2", PlayerPrefs.GetString("selected_car"));
 		Assert.Equal(5, Application.loadedLevel);
@@ -280,16 +283,15 @@ public class JobTests : Play
 	public void TrafficFollowsItsWaypointsAndStopsForAnObstacle()
 	{
 		StartLevel(4);
-		Transform traffic = Find("TrafficCar").transform;
-		Do("wait 1");
-		Assert.True(traffic.position.z > 1.9f);
+		Transform traffic = Find("TrafficCar").transform, second = Find("Target2").transform;
+		Assert.Contains(Enumerable.Range(0, 400).Select(i => { Engine.Frame(); return Vector3.Distance(traffic.position, second.position); }), distance => distance < 1f);
 		GameObject obstacle = new GameObject("Obstacle") { tag = "Collider" };
 		obstacle.AddComponent<BoxCollider>();
-		obstacle.transform.position = traffic.position + new Vector3(0f, 0f, 3f);
+		obstacle.transform.position = traffic.position + traffic.forward * 2.5f;
 		Engine.Frame();
 		Vector3 stopped = traffic.position;
 		Do("wait 1");
-		Assert.Equal(stopped.z, traffic.position.z);
+		Assert.Equal(stopped, traffic.position);
 	}
 
 	[Fact]

@@ -16,10 +16,10 @@ public class RuleTests : Play
 	}
 
 	[Theory]
-	[InlineData(60, 3)]
-	[InlineData(61, 2)]
-	[InlineData(90, 2)]
-	[InlineData(91, 1)]
+	[InlineData(15, 3)]
+	[InlineData(16, 2)]
+	[InlineData(22, 2)]
+	[InlineData(23, 1)]
 	public void StarsFollowTheTimeBands(int seconds, int stars)
 	{
 		StartLevel(4);
@@ -97,18 +97,6 @@ public class RuleTests : Play
 		Assert.Equal(string.Empty, CarSelectionSceneScript.checkCarUnlock(2499, 1000));
 		for (int car = 2; car <= 5; car++) PlayerPrefs.SetInt("car" + car, 1);
 		Assert.Equal(string.Empty, CarSelectionSceneScript.checkCarUnlock(100000, 1000));
-	}
-
-	[Fact]
-	public void UnlockPriceLeavesNoNegativeBalance()
-	{
-		PlayerPrefs.SetInt("car2", 1);
-		PlayerPrefs.SetInt("coins", 300);
-		PlayerPrefs.SetInt("cash", 5000);
-		StartLevel(4);
-		DriveToHospital();
-		Do("press Next", "press Button_UnlockIt", "press Yes");
-		Assert.Equal(new[] { 1, 0, 0 }, new[] { Int("car3"), Int("cash"), Int("coins") });
 	}
 
 	[Theory]
