@@ -105,7 +105,7 @@ public static class Scenes
 		GameObject hospital = MakeCollider("Hospital", new Vector3(0f, 0f, 50f), new Vector3(10f, 4f, 4f), true);
 		hospital.AddComponent<Detection>();
 		GameObject door = MakeCollider("Door", new Vector3(0f, 0f, -4f), new Vector3(2f, 2f, 1f), true);
-		door.AddComponent<Animation>();
+		door.AddComponent<Animation>()["Take 001"].length = 1f;
 		openDoor doorScript = door.AddComponent<openDoor>();
 		doorScript.stretcher = doorScript.strecherFull = stretcher.transform;
 		doorScript.destinypatient = hospital.transform;

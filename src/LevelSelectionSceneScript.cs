@@ -145,6 +145,8 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 		
 		rect3 = new Rect (0,0,getX(90),getY(110));
 		
+		starRect = new Rect (0,0,getX(texture_star.width),getY(texture_star.height));
+		
 		// Lock icons are shown for every level from unlockedLevels up; this needs locks to have at
 		// least totalLevels children.
 		for (int i =unlockedLevels;i<totalLevels;i++) {
@@ -266,7 +268,7 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 			GUI.enabled = false;
 		}
 	
-		GUI.DrawTexture(rect2,background2);
+		GUI.DrawTexture(rect1,background2);
 		
 		if (selectedIndex < unlockedLevels && showGroup)
 		{

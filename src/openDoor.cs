@@ -35,8 +35,9 @@ public class openDoor : MonoBehaviour {
 		}
 
 		if(close == false){
-			// Negative speed plays the same clip backwards, so closing reuses the opening
-			// animation.
+			// Negative speed plays the same clip backwards from its end, so closing reuses the
+			// opening animation.
+			animation ["Take 001"].time = animation ["Take 001"].length;
 			animation ["Take 001"].speed = -5;	//door closing animation
 			animation.Play ();
 			Debug.Log ("DOOR CLOSED");

@@ -46,23 +46,22 @@ public class waypoints : MonoBehaviour {
 		fwd = transform.TransformDirection(Vector3.forward);
 		temp = target[waypoint];
 
-		// Three parallel 3-unit rays at x offsets 0.3, 0, -0.3; later rays are cast only when
-		// earlier ones hit nothing.
-		if(Physics.Raycast(transform.position + new Vector3(0.3f,0,0),fwd,out hit,3)){
+		// Three parallel 3-unit rays at the car's right offsets 0.3, 0, -0.3; each one is cast.
+		if(Physics.Raycast(transform.position + transform.right * 0.3f,fwd,out hit,3)){
 			if(hit.collider.tag == "Collider" || hit.collider.tag == "traffic"){
-				Debug.DrawLine(transform.position + new Vector3(0.3f,0,0),hit.point,Color.red);
+				Debug.DrawLine(transform.position + transform.right * 0.3f,hit.point,Color.red);
 				smooth = false;
 			}
 		}
-		else if(Physics.Raycast(transform.position + new Vector3(0,0,0),fwd,out hit,3)){
+		if(Physics.Raycast(transform.position + new Vector3(0,0,0),fwd,out hit,3)){
 			if(hit.collider.tag == "Collider" || hit.collider.tag == "traffic"){
 				Debug.DrawLine(transform.position + new Vector3(0,0,0),hit.point,Color.red);
 				smooth = false;
 			}
 		}
-		else if(Physics.Raycast(transform.position + new Vector3(-0.3f,0,0),fwd,out hit,3)){
+		if(Physics.Raycast(transform.position + transform.right * -0.3f,fwd,out hit,3)){
 			if(hit.collider.tag == "Collider" || hit.collider.tag == "traffic"){
-				Debug.DrawLine(transform.position + new Vector3(-0.3f,0,0),hit.point,Color.red);
+				Debug.DrawLine(transform.position + transform.right * -0.3f,hit.point,Color.red);
 				smooth = false;
 			}
 		}

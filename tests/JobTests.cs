@@ -81,7 +81,8 @@ public class JobTests : Play
 		PlayerPrefs.SetInt("level_star0", 2);
 		Load(1);
 		Assert.True(Shows("label: 42 Sec") && Shows("label: 1500"));
-		Assert.Equal(2, GUI.Drawn.Count(i => i.ToString() == "texture: smallstar"));
+		Assert.Equal(2, GUI.Drawn.Count(i => i.ToString() == "texture: smallstar" && i.rect.width > 0 && i.rect.height > 0));
+		Assert.Contains(GUI.Drawn, i => i.text == "bg_levelselection_background2" && i.rect.width == 800 && i.rect.height == 480);
 		Assert.Null(Find("Lock2"));
 		Assert.NotNull(Find("Lock3"));
 		Do("click Back");
@@ -173,7 +174,8 @@ public class JobTests : Play
 		Assert.Equal(0f, car.position.z);
 		Assert.Equal(stretcher.position.x, camera.position.x, 3);
 		Do("wait 4");
-		Assert.True(Said("Animation: play on Door") && Said("Log: DOOR CLOSED"));
+		Assert.True(Said("Animation: play on Door, Take 001 at speed 1 from 0") && Said("Log: DOOR CLOSED"));
+		Assert.True(Said("Animation: play on Door, Take 001 at speed -5 from 1"));
 		Assert.True(openDoor.patientEntered);
 		Assert.True(car.position.z > 0f);
 		Assert.Equal(car.position.z - 12f, camera.position.z, 3);

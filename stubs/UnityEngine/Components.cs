@@ -59,7 +59,7 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public float speed = 1f, normalizedSpeed = 1f;
+		public float speed = 1f, normalizedSpeed = 1f, time, length;
 	}
 
 	/// <summary>A play that goes on from the frame before is the same play, so only a new one is written.</summary>
@@ -79,7 +79,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			if (lastPlayFrame < Engine.FrameCount - 1) Engine.Write("Animation: play on " + gameObject.name + string.Concat(states.Select(s => ", " + s.Key + " at speed " + s.Value.speed)));
+			if (lastPlayFrame < Engine.FrameCount - 1) Engine.Write("Animation: play on " + gameObject.name + string.Concat(states.Select(s => ", " + s.Key + " at speed " + s.Value.speed + " from " + s.Value.time)));
 			lastPlayFrame = Engine.FrameCount;
 		}
 	}
