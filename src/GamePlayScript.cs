@@ -130,7 +130,7 @@ public class GamePlayScript : MonoBehaviour {
 		// Parenting this object to the car makes the shake effects and audio follow the vehicle.
 		transform.parent = selectedCar.transform;
 		smoothFollowScript = (SmoothFollow)MainCamera.gameObject.GetComponent("SmoothFollow");
-		inseideCamera = (GameObject.FindGameObjectWithTag("innerCam")).camera;
+		inseideCamera = GameObject.FindGameObjectWithTag("innerCam").camera;
 		gameObject.AddComponent(typeof(AudioSource));
 		mainsource = gameObject.GetComponent<AudioSource>();
 		//1 linear sound
@@ -395,7 +395,7 @@ public class GamePlayScript : MonoBehaviour {
 		// Time score is the margin under the level's worst time in minutes, times 100. For
 		// example, with a worst time of 30 and 20 seconds taken, (30-20)/60*100 is 16.67,
 		// truncated to 16. A run slower than the worst time makes this negative.
-		float collectiveTimeScore = (float)((Level_WorstTime[Application.loadedLevel-4] - gtime)/ 60f)*100f;
+		float collectiveTimeScore = ((Level_WorstTime[Application.loadedLevel-4] - gtime)/ 60f)*100f;
 		int totalCarScore = PlayerPrefs.GetInt("carscore");
 		
 		int[] livesScore = new int[]{ 25 , 50 , 100 , 100 , 100 ,100 };
@@ -630,7 +630,7 @@ public class GamePlayScript : MonoBehaviour {
 		int currentLevelNo = Application.loadedLevel-4;
 		// The car number is the last character of the object name, so only single-digit suffixes
 		// parse.
-		int carNo = int.Parse(((string)selectedCar.name)[((string)selectedCar.name).Length-1].ToString());
+		int carNo = int.Parse(selectedCar.name[selectedCar.name.Length-1].ToString());
 		
 		// A hint is offered when the current car number is below the one suggested for the level
 		// range. The game stays paused until the hint's OK button restarts the intro chain.

@@ -106,7 +106,7 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 		
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
 		
-		locks.gameObject.transform.parent = levelsobject.transform;
+		locks.transform.parent = levelsobject.transform;
 		
 		// A first run has no stored progress, so level 1 is unlocked by default.
 		if (PlayerPrefs.GetInt("levels", 0) == 0)
@@ -214,7 +214,7 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 									renderer = levelbackground.GetComponent<SpriteRenderer>();
 									renderer.sprite = selectedLevelbg;
 									
-								level_array[i].gameObject.GetComponent<SpriteRenderer>().sprite = selected;
+								level_array[i].GetComponent<SpriteRenderer>().sprite = selected;
 									
 									selectedIndex = i;
 								Debug.Log("sound played");	

@@ -123,10 +123,10 @@ public class MainMenuSceneScript : MonoBehaviour {
 		PlayerPrefs.Save();
 
 		// Each button is found by name, so renaming one in the scene breaks this at startup.
-		GameObject.Find("PlayButton").GetComponent<Button>().TouchDown_Click_Event += new System.Action(Play_ButtonClick);
-		GameObject.Find("FeedbackButton").GetComponent<Button>().TouchDown_Click_Event += new System.Action(Feedback_ButtonClick);
-		GameObject.Find("MoreButton").GetComponent<Button>().TouchDown_Click_Event += new System.Action(More_ButtonClick);
-		GameObject.Find("TopappsButton").GetComponent<Button>().TouchDown_Click_Event += new System.Action(Topapps_ButtonClick);
+		GameObject.Find("PlayButton").GetComponent<Button>().TouchDown_Click_Event += Play_ButtonClick;
+		GameObject.Find("FeedbackButton").GetComponent<Button>().TouchDown_Click_Event += Feedback_ButtonClick;
+		GameObject.Find("MoreButton").GetComponent<Button>().TouchDown_Click_Event += More_ButtonClick;
+		GameObject.Find("TopappsButton").GetComponent<Button>().TouchDown_Click_Event += Topapps_ButtonClick;
 
 		//for iTween
 		PlayButton = GameObject.Find("PlayButton");
@@ -140,7 +140,7 @@ public class MainMenuSceneScript : MonoBehaviour {
 	//for iTween
 	public void f1()
 	{
-		iTween.RotateTo(PlayButton.transform.gameObject,iTween.Hash("rotation",new Vector3(0, 0, 10),"time", 2.0f,"easetype", iTween.EaseType.easeInOutBounce, "looptype", iTween.LoopType.pingPong));
+		iTween.RotateTo(PlayButton,iTween.Hash("rotation",new Vector3(0, 0, 10),"time", 2.0f,"easetype", iTween.EaseType.easeInOutBounce, "looptype", iTween.LoopType.pingPong));
 	}
 	
 	void Play_ButtonClick()

@@ -13,7 +13,7 @@ public class MultiresolutionObject : MonoBehaviour {
 
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
 
-		render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer>().renderer;
+		render = gameObject.GetComponent<SpriteRenderer>();
 		
 		Vector3 temp = Camera.main.WorldToScreenPoint(render.transform.localScale);
 		

@@ -89,11 +89,7 @@ namespace UnityEngine
 		public float intensity = 1f;
 	}
 
-	public class Renderer : Component
-	{
-	}
-
-	public class SpriteRenderer : Renderer
+	public class SpriteRenderer : Component
 	{
 		public Sprite sprite;
 	}
