@@ -148,15 +148,15 @@ public class GamePlayScript : MonoBehaviour {
 		// Each scene range gets its own timer length.
 		if(level <= 8){
 			totalTime = 60;
-			gameTimer = CreateGameTimer(60);
+			gameTimer = CreateGameTimer(totalTime);
 		}
 		if(level > 8 && level <= 15){
 			totalTime = 70;
-			gameTimer = CreateGameTimer(70);
+			gameTimer = CreateGameTimer(totalTime);
 		}
 		if(level > 15 && level <=24){
 			totalTime = 90;
-			gameTimer = CreateGameTimer(90);
+			gameTimer = CreateGameTimer(totalTime);
 		}
 		// These template objects are kept inactive and serve only as clone sources for CreateTimer
 		// and CreateGameTimer.
