@@ -13,15 +13,9 @@ public class MultiResGameObject : MonoBehaviour {
 		  float orginalRenderWidth = Screen.width;
 		  float orginalRenderHeight = Screen.height;
 		
-		  float newWidth=0;
-		  float newHeight=0;
-		
 		  float xscale = transform.localScale.x;
-		  float yscale = transform.localScale.y;
-		  // Factor is (480/800)·(W/H); on 1280x720 that is 0.6 × 1.778 ≈ 1.07. newHeight is
-		  // computed but never applied.
-		  newWidth = ((xscale*480)/800)*orginalRenderWidth / orginalRenderHeight;
-		  newHeight = (yscale*800)/480 * orginalRenderWidth / orginalRenderHeight;
+		  // Factor is (480/800)·(W/H); on 1280x720 that is 0.6 × 1.778 ≈ 1.07.
+		  float newWidth = ((xscale*480)/800)*orginalRenderWidth / orginalRenderHeight;
 		
 		  if(MultiresScale)
 		    transform.localScale = new Vector3( newWidth, transform.localScale.y, transform.localScale.z);

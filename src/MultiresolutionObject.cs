@@ -15,28 +15,14 @@ public class MultiresolutionObject : MonoBehaviour {
 
 		render = gameObject.GetComponent<SpriteRenderer>();
 		
-		Vector3 temp = Camera.main.WorldToScreenPoint(render.transform.localScale);
-		
 		float orginalRenderWidth = Screen.width;
 		float orginalRenderHeight = Screen.height;
 		
-		float newWidth=0,newWidth1=0,newHeight=0,newHeight1=0;
-		
 		float xscale = transform.localScale.x;
-		float yscale = transform.localScale.y;
-		 newWidth = ((xscale*480)/800)*orginalRenderHeight / orginalRenderWidth;
-		 newWidth1 = ((xscale*480)/800)*orginalRenderWidth / orginalRenderHeight;
-		 newHeight = ((xscale*800)/480) * orginalRenderHeight / orginalRenderWidth;
-		 newHeight1 = ((xscale*800)/480) * orginalRenderWidth / orginalRenderHeight;
+		float newWidth = ((xscale*480)/800)*orginalRenderWidth / orginalRenderHeight;
 		
-		 float scalenewWidth = ((yscale*480)/800)*orginalRenderHeight / orginalRenderWidth;
-		 float scalenewWidth1 = ((yscale*480)/800)*orginalRenderWidth / orginalRenderHeight;
-		 float scalenewHeight = ((yscale*800)/480) * orginalRenderHeight / orginalRenderWidth;
-		 float scalenewHeight1 = ((yscale*800)/480) * orginalRenderWidth / orginalRenderHeight;
-		
-		// Only the W/H variant of x is applied; the other width, height and y-based values are
-		// left unused, so y scale stays as set.
-		transform.localScale = new Vector3( newWidth1, transform.localScale.y, transform.localScale.z);
+		// Only x is rescaled, so y scale stays as set.
+		transform.localScale = new Vector3( newWidth, transform.localScale.y, transform.localScale.z);
 		
 		// x position takes the same factor; on 1920x1080 x = 5 becomes 5 × 0.6 × 1.778 ≈ 5.33.
 		float newpos = transform.localPosition.x * 480 / 800 * orginalRenderWidth / orginalRenderHeight;
