@@ -44,7 +44,7 @@ public class GamePlayScript : MonoBehaviour {
 	private int[] Level_BestTime;
 	private int[] Level_WorstTime;
 	private int[] CoinDelay_Array;
-	private int formula;
+	private int score;
 	
 	private Texture2D levelName;
 	private GameObject coin;
@@ -391,7 +391,7 @@ public class GamePlayScript : MonoBehaviour {
 		// The scene index minus 3 gives the 1-based level number, so the scene one after the first
 		// level scene gives 200. Throughout, scene index minus 4 is the 0-based index into the
 		// 20-entry per-level tables.
-		int LevelNo = (Application.loadedLevel-3)*100;
+		int levelScore = (Application.loadedLevel-3)*100;
 		// Time score is the margin under the level's worst time in minutes, times 100. For
 		// example, with a worst time of 30 and 20 seconds taken, (30-20)/60*100 is 16.67,
 		// truncated to 16. A run slower than the worst time makes this negative.
@@ -404,12 +404,12 @@ public class GamePlayScript : MonoBehaviour {
 		// set to 1 in Start, so this adds 25, and a life of 0 or less falls back to the first
 		// entry.
 		if(Application.loadedLevel-4 <= 4){
-			formula = LevelNo + (int)collectiveTimeScore + totalCarScore ;
+			score = levelScore + (int)collectiveTimeScore + totalCarScore ;
 		}else{ 
 			if(life > 0){				
-				formula = LevelNo + (int)collectiveTimeScore + livesScore[life-1] + totalCarScore ;
+				score = levelScore + (int)collectiveTimeScore + livesScore[life-1] + totalCarScore ;
 			}else{
-				formula = LevelNo + (int)collectiveTimeScore + livesScore[0] + totalCarScore ;
+				score = levelScore + (int)collectiveTimeScore + livesScore[0] + totalCarScore ;
 			}
 		}
 		
@@ -433,14 +433,14 @@ public class GamePlayScript : MonoBehaviour {
 			}
 		}else if(val == 1){			
 			StopGameObjects(true);
-			// The saved cash gains ten times the score. For example, a formula of 216 adds 2160.
-			PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + formula*10);				
+			// The saved cash gains ten times the score. For example, a score of 216 adds 2160.
+			PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + score*10);				
 			// This unlocks the next level only when this level is the furthest one reached, so
 			// replaying an earlier level does not lower progress.
 			if(PlayerPrefs.GetInt("levels",1) <= Application.loadedLevel-3){
 				PlayerPrefs.SetInt("levels", Application.loadedLevel-3 + 1);
 			}
-			PlayerPrefs.SetInt("cash_level"+(Application.loadedLevel-4),(formula*10));
+			PlayerPrefs.SetInt("cash_level"+(Application.loadedLevel-4),(score*10));
 			PlayerPrefs.Save();
 			isGameOver = true;
 			isCrashed = false;

@@ -153,9 +153,9 @@ public class MainMenuSceneScript : MonoBehaviour {
 	{
 		Play_ButtonClickSound();
 
-		AndroidJavaClass jc1 = new AndroidJavaClass("com.oas.emailcompose.EmailActivity");
-		AndroidJavaObject jo = jc1.CallStatic<AndroidJavaObject>("instance");
-		jo.Call("sendEmail",AdNetworkID_Android.EMAIL_SUBJECT, AdNetworkID_Android.PACKAGE_NAME, AdNetworkID_Android.EMAIL_VERSION, AdNetworkID_Android.EMAIL_ID);
+		AndroidJavaClass emailClass = new AndroidJavaClass("com.oas.emailcompose.EmailActivity");
+		AndroidJavaObject emailClassObject = emailClass.CallStatic<AndroidJavaObject>("instance");
+		emailClassObject.Call("sendEmail",AdNetworkID_Android.EMAIL_SUBJECT, AdNetworkID_Android.PACKAGE_NAME, AdNetworkID_Android.EMAIL_VERSION, AdNetworkID_Android.EMAIL_ID);
 
 	}
 	
