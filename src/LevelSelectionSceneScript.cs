@@ -18,7 +18,7 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 	
 	private Rect starRect;
 	
-	Texture2D texture2;
+	Texture2D texture_stats;
 	
 	Sprite selectedLevelbg;
 	private Rect selectedLevelbgRect;
@@ -39,7 +39,7 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 	bool showGroup = true;
 	
 	
-	Rect rect1;
+	Rect backgroundRect;
 	Rect rect2;
 	Rect rect3;
 	Rect lockRect;
@@ -125,7 +125,7 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 		background1 = (Texture2D) Resources.Load("Level Selection/bg_levelselection_background1",typeof(Texture2D));
 		background2 = (Texture2D) Resources.Load("Level Selection/bg_levelselection_background2",typeof(Texture2D));
 		
-		texture2 = (Texture2D) Resources.Load("Level Selection/stats",typeof(Texture2D));
+		texture_stats = (Texture2D) Resources.Load("Level Selection/stats",typeof(Texture2D));
 		
 		texture_star = (Texture2D) Resources.Load("Level Selection/smallstar",typeof(Texture2D));
 		
@@ -137,7 +137,7 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 		touchRect = new Rect (Utils.getX(0), Utils.getY(350), Utils.getX(800),Utils.getY(140));
 		
 		//background
-		rect1 = new Rect (0, 0, Screen.width, Screen.height);	
+		backgroundRect = new Rect (0, 0, Screen.width, Screen.height);	
 		
 		lockRect = new Rect(Utils.getX(200),Utils.getY(392),Utils.getX(32)/1.5f,Utils.getX(42)/1.5f);
 		
@@ -268,14 +268,14 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 			GUI.enabled = false;
 		}
 	
-		GUI.DrawTexture(rect1,background2);
+		GUI.DrawTexture(backgroundRect,background2);
 		
 		if (selectedIndex < unlockedLevels && showGroup)
 		{
 		GUI.skin = font_levelselection;
 		GUI.BeginGroup(new Rect(getX(0f),getY(47),getX(200),getY(250)));
 		{
-			GUI.DrawTexture(new Rect(getX(0f),getY(43), getX(170f),getY(75f)),texture2);
+			GUI.DrawTexture(new Rect(getX(0f),getY(43), getX(170f),getY(75f)),texture_stats);
 			
 			GUI.Label(new Rect(getX(15f),getY(45),200f,100f),"Time");
 			GUI.Label(new Rect(getX(15f),getY(78),200f,100f),"Cash");
@@ -286,16 +286,16 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 			
 			int stars = PlayerPrefs.GetInt("level_star"+selectedIndex);
 				
-				float temp = getX(40);
+				float starX = getX(40);
 				
 			// Stars are laid out 65 design pixels apart, starting at 40.
 			for(int i=0;i<stars;i++)
 			{
-				starRect.x = temp;
+				starRect.x = starX;
 				starRect.y = getY(65);
 				GUI.DrawTexture(starRect,texture_star);
 				
-				temp = temp + getX(65);
+				starX = starX + getX(65);
 			}
 		} 
 		GUI.EndGroup();
@@ -356,9 +356,9 @@ public class LevelSelectionSceneScript : MonoBehaviour {
 	bool isInBounds(Vector2 position){
 		// Touch y counts up from the bottom but GUI rects count down from the top, so y is flipped
 		// before the check.
-		Vector2 y = new Vector2(position.x,Screen.height - position.y);
+		Vector2 guiPosition = new Vector2(position.x,Screen.height - position.y);
 		
-		return  touchRect.Contains(y);							
+		return  touchRect.Contains(guiPosition);							
 	}
 	
 	void Play_ButtonClickSound(){
