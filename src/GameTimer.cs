@@ -9,7 +9,7 @@ public class GameTimer : MonoBehaviour {
 	bool isStarted;
 	public bool isPaused;
 	float timeDelay; //Time delay
-	float offsetx;
+	float pixelsPerSecond;
 	double start = -1;
 	double startTime = -1.0; //Offset time if needed.
 	double seconds = -1; //Elapsed seconds
@@ -35,7 +35,7 @@ public class GameTimer : MonoBehaviour {
 	void OnGUI(){
 		GUI.depth = 2;
 		DrawBackground(523,17,texture_gameplay_timerbar_back,-5,-5);
-		DrawTimeBarBackground(525,20,texture_gameplay_timebar,-5,-5);
+		DrawTimeBar(525,20,texture_gameplay_timebar,-5,-5);
 		DrawBackground(455,  0,texture_gameplay_timebar_clock,-10,-10);
 		// Toggle fires once per timeDelay window, and the isGameOver check keeps the game-over
 		// message from being sent twice.
@@ -56,11 +56,11 @@ public class GameTimer : MonoBehaviour {
 			texture_ );
 	}
 	
-	private void DrawTimeBarBackground(float x, float y, Texture2D texture_,float offsetX, float offsetY){
+	private void DrawTimeBar(float x, float y, Texture2D texture_,float offsetX, float offsetY){
 			offsetX = Utils.getX(texture_.width) * (offsetX/100);
 			offsetY = Utils.getY(texture_.height) * (offsetY/100 );
 			if(!isPaused && GamePlayScript.isGameOver == false && isStarted)
-				timebar_rect.width = Utils.getX(texture_gameplay_timebar.width)-(Utils.getX(offsetx)*(float)(Time.timeSinceLevelLoad - start - paused_seconds));
+				timebar_rect.width = Utils.getX(texture_gameplay_timebar.width)-(Utils.getX(pixelsPerSecond)*(float)(Time.timeSinceLevelLoad - start - paused_seconds));
 			GUI.DrawTexture(timebar_rect,texture_);
 				
 	}
@@ -97,7 +97,7 @@ public class GameTimer : MonoBehaviour {
 			timeDelay=t;	
 			// Pixels the bar loses per second; a 300 px bar over 60 s loses 5 px each second. A
 			// zero duration divides by zero.
-			offsetx= texture_gameplay_timebar.width/timeDelay;
+			pixelsPerSecond= texture_gameplay_timebar.width/timeDelay;
 	}
 	
 	public void Increment(float t){
