@@ -15,17 +15,17 @@ public class MultiresolutionObject : MonoBehaviour {
 
 		render = gameObject.GetComponent<SpriteRenderer>();
 		
-		float orginalRenderWidth = Screen.width;
-		float orginalRenderHeight = Screen.height;
+		float screenWidth = Screen.width;
+		float screenHeight = Screen.height;
 		
 		float xscale = transform.localScale.x;
-		float newWidth = ((xscale*480)/800)*orginalRenderWidth / orginalRenderHeight;
+		float newWidth = ((xscale*480)/800)*screenWidth / screenHeight;
 		
 		// Only x is rescaled, so y scale stays as set.
 		transform.localScale = new Vector3( newWidth, transform.localScale.y, transform.localScale.z);
 		
 		// x position takes the same factor; on 1920x1080 x = 5 becomes 5 × 0.6 × 1.778 ≈ 5.33.
-		float newpos = transform.localPosition.x * 480 / 800 * orginalRenderWidth / orginalRenderHeight;
+		float newpos = transform.localPosition.x * 480 / 800 * screenWidth / screenHeight;
 		transform.localPosition = new Vector3(newpos, transform.localPosition.y , transform.localPosition.z );
 	}
 	
