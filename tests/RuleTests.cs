@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on.</summary>
+/// <summary>The scoring, progress, coin, timer and unlock rules under the scenes.</summary>
 public class RuleTests : Play
 {
 	[Theory]

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One short test a job, scene by scene.</summary>
-public class JobTests : Play
+/// <summary>What the player can do, scene by scene.</summary>
+public class SceneTests : Play
 {
 	[Fact]
 	public void PlayLoadsLevelSelection()
