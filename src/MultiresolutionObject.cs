@@ -7,14 +7,11 @@ using UnityEngine;
 public class MultiresolutionObject : MonoBehaviour {
 
 	public float x,y;
-	SpriteRenderer render;
 
 	void Start () {
 
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
 
-		render = gameObject.GetComponent<SpriteRenderer>();
-		
 		float screenWidth = Screen.width;
 		float screenHeight = Screen.height;
 		
